@@ -70,6 +70,6 @@ public class ShipHandler : MonoBehaviour {
 	{
 		BTNText_Title.text = "Ship";
 		BTNText_Price.text = Cost.ToString ("n0");
-		BTNText_Info.text = "Spheres with a big gun? Yep! This ship will fire a ballistic missile every " + GoldHandler.RateMissile.ToString("n0") + " second. Each missile will generate " + GoldHandler.CubesPerMissile.ToString("n0") + " cubes on impact.\n[ Owned: " + GoldHandler.ShipCount.ToString("n0") + " ]";
+		BTNText_Info.text = "Spheres with a big gun? Yep! This ship will fire a ballistic missile every " + GoldHandler.RateMissile.ToString("n2") + " second. Each missile will generate " + GoldHandler.CubesPerMissile.ToString("n0") + " cubes on impact.\n[ Owned: " + GoldHandler.ShipCount.ToString("n0") + " ]";
 	}
 }
