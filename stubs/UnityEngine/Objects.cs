@@ -29,10 +29,11 @@ namespace UnityEngine {
 		// Every field below Component but the loop's own, with references into the original pointing at the clone's parts.
 		static void CopyFields (Component from, object to, Dictionary<object, object> map) {
 			for (Type t = from.GetType (); t != typeof (Component); t = t.BaseType) {
+				if (t == typeof (MonoBehaviour)) {
+					continue;
+				}
 				foreach (FieldInfo f in t.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (t != typeof (MonoBehaviour)) {
-						f.SetValue (to, Remap (f.GetValue (from), map));
-					}
+					f.SetValue (to, Remap (f.GetValue (from), map));
 				}
 			}
 		}
@@ -230,7 +231,7 @@ namespace UnityEngine {
 		}
 
 		public IEnumerator GetEnumerator () {
-			return children.ToList ().GetEnumerator ();
+			return children.GetEnumerator ();
 		}
 
 		public void Translate (Vector3 translation) {
