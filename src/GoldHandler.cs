@@ -47,7 +47,7 @@ public class GoldHandler : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		InvokeRepeating("GetGoldPerSecond", 0, 1);
+		InvokeRepeating("SetCubeRotateSpeed", 0, 1);
 	}
 
 
@@ -88,7 +88,7 @@ public class GoldHandler : MonoBehaviour {
 	}
 
 	
-	void GetGoldPerSecond()
+	void SetCubeRotateSpeed()
 	{
 		CubeRotateSpeed = 0.16f;
 	
