@@ -1,4 +1,5 @@
-// One test a job, through the example's scene and the engine stand-in's loop, then the rules they rest on.
+// One test for each thing a player can do, through the example's scene and the engine stand-in's
+// loop, then the rules they rest on.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -9,13 +10,13 @@ using Xunit;
 // The scripts keep their state in statics.
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
-public class JobTests {
+public class PlayTests {
 
 	static readonly FieldInfo[] statics = typeof (GoldHandler).GetFields (BindingFlags.Public | BindingFlags.Static);
 	static readonly object[] defaults = statics.Select (f => f.GetValue (null)).ToArray ();
 
 	// Each test starts from the scripts' defaults and a fresh scene.
-	public JobTests () {
+	public PlayTests () {
 		for (int i = 0; i < statics.Length; i++) {
 			statics[i].SetValue (null, defaults[i]);
 		}
